@@ -40,6 +40,7 @@ namespace ASP
             {
                 // On any failure both references are cleared so the next start attempt creates a
                 // fresh connection.
+                System.Diagnostics.Trace.TraceError("OPC server start failed: " + e);
                 Application["opc_server"] = null;
                 m_server = null;
             }
