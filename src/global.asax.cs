@@ -58,7 +58,7 @@ namespace ASP
                     m_server.Disconnect();
                 }
             }
-            catch (Exception e) { }
+            catch (Exception) { }
         }
 
 		protected void Application_Start(Object sender, EventArgs e)
